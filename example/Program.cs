@@ -48,7 +48,7 @@ public static class Program {
         } else if (parts[0] == "load" && value != null) {
             Press<LoadScene>(load => load.Load(value));
         } else if (token == "gaze=lost") {
-            EyeTracking.LoseGaze();
+            EyeTracking.SetGaze(EyeTracking.GetGazePoint().Screen, false);
         } else if (parts[0] == "gaze" && TryPoint(value, out var gaze)) {
             EyeTracking.SetGaze(gaze);
         } else if (parts[0] == "mouse" && TryPoint(value, out var mouse)) {

@@ -13,14 +13,10 @@ namespace Tobii.EyeTracking {
         static GazePoint gaze;
         internal static GazeTrackingStatus status;
         public static GazePoint GetGazePoint() => gaze;
-        public static void SetGaze(Vector2 screen) {
-            gaze = new GazePoint { Screen = screen, IsValid = true };
-            status = GazeTrackingStatus.GazeTracked;
-        }
-        /// <summary>The last point stays, no longer valid.</summary>
-        public static void LoseGaze() {
-            gaze.IsValid = false;
-            status = GazeTrackingStatus.GazeNotTracked;
+        /// <summary>The device's reading: a point and whether the gaze is tracked.</summary>
+        public static void SetGaze(Vector2 screen, bool isValid = true) {
+            gaze = new GazePoint { Screen = screen, IsValid = isValid };
+            status = isValid ? GazeTrackingStatus.GazeTracked : GazeTrackingStatus.GazeNotTracked;
         }
         internal static void Reset() { (gaze, status) = (default, GazeTrackingStatus.Unknown); }
     }

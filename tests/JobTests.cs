@@ -68,8 +68,8 @@ public class JobTests {
     public void PlatformRisesWithBreathAndSinksBack() {
         Scene(1, loudness: 10);
         GazeAt(5, 1.5f);
-        Frames(120);
-        Assert.True(Position("Platform").y > 3);
+        Frames(300);
+        Assert.Equal(6, Position("Platform").y);
         EyeTracking.SetGaze(new Vector2(0, 0));
         Frames(120);
         Assert.Equal(1.5f, Position("Platform").y, 3);
@@ -164,7 +164,7 @@ public class JobTests {
         Assert.Equal("x (in px): 100", World.Get<Text>("GazeX").text);
         Assert.Equal("y (in px): 201", World.Get<Text>("GazeY").text);
         Assert.False(Object("NoGazeIcon").activeSelf);
-        EyeTracking.LoseGaze();
+        EyeTracking.SetGaze(new Vector2(300, 400), false);
         Frames(1);
         Assert.True(Object("NoGazeIcon").activeSelf && Object("NoGazeText").activeSelf);
     }

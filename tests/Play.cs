@@ -40,11 +40,13 @@ public static class Play {
     public static Vector3 Position(string name) => Object(name).transform.position;
     public static PlayerManager Player => World.Get<PlayerManager>("Player");
 
-    /// <summary>Gazes at a world point on the level's plane: the pixel whose ray, offset as the pointer offsets it, meets the point.</summary>
-    public static void GazeAt(float x, float y) {
+    /// <summary>The pixel whose ray, offset as the pointer offsets it, meets a point on the level's plane.</summary>
+    public static Vector2 Pixel(float x, float y) {
         var camera = Position("Camera");
-        EyeTracking.SetGaze(new Vector2(640 * (1 + (x - camera.x + 5) / 20.528f), 360 * (1 + (y - camera.y - 3) / 11.547f)));
+        return new Vector2(640 * (1 + (x - camera.x + 5) / 20.528f), 360 * (1 + (y - camera.y - 3) / 11.547f));
     }
+
+    public static void GazeAt(float x, float y) { EyeTracking.SetGaze(Pixel(x, y)); }
 
     public static void Press(KeyCode key, int frames = 1) {
         Input.PressKey(key);
