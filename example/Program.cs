@@ -15,8 +15,8 @@ public static class Program {
     const float FrameTime = 1 / 60f;
 
     public static int Main(string[] args) {
-        if (args.Length != 1) {
-            Console.Error.WriteLine("usage: dotnet run --project example -- breath.wav < frames.txt");
+        if (args.Length != 1 || !System.IO.File.Exists(args[0])) {
+            Console.Error.WriteLine("usage: dotnet run --project example -- breath.wav < frames.txt (a 16-bit mono WAV file)");
             return 2;
         }
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
