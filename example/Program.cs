@@ -29,8 +29,11 @@ public static class Program {
             held.ForEach(axis => Input.SetAxis(axis, 0));
             held.Clear();
             var tokens = line.Split(' ', StringSplitOptions.RemoveEmptyEntries).ToList();
-            int frames = tokens.Count > 0 && int.TryParse(tokens[0], out var count) ? count : 1;
-            if (tokens.Count > 0 && int.TryParse(tokens[0], out _)) tokens.RemoveAt(0);
+            int frames = 1;
+            if (tokens.Count > 0 && int.TryParse(tokens[0], out var count)) {
+                frames = count;
+                tokens.RemoveAt(0);
+            }
             foreach (var token in tokens) Apply(token, held);
             for (int i = 0; i < frames && !Application.quitRequested; i++, frame++) Engine.RunFrame(FrameTime);
             if (!Application.quitRequested) Console.WriteLine(State(frame));

@@ -92,8 +92,9 @@ namespace UnityEngine {
                 foreach (var other in all.Where(c => !c.isTrigger && c.gameObject != trigger.gameObject && Overlap(c.bounds, trigger.bounds))) {
                     now.Add((trigger, other));
                     if (touching.Contains((trigger, other))) continue;
-                    trigger.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(b => Engine.Send(b, "OnTriggerEnter", other));
-                    other.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(b => Engine.Send(b, "OnTriggerEnter", trigger));
+                    foreach (var (self, touched) in new[] { (trigger, other), (other, trigger) }) {
+                        self.gameObject.components.OfType<MonoBehaviour>().ToList().ForEach(b => Engine.Send(b, "OnTriggerEnter", touched));
+                    }
                 }
             }
             touching.Clear();
