@@ -7,6 +7,7 @@ using UnityEngine;
 public class MicrophonePCMInput : MonoBehaviour
 {
     private AudioClip recordClip;
+    private string device;
     private int clipPosition;
     private int sampleSize = 64;
     public static float loudness;
@@ -23,7 +24,8 @@ public class MicrophonePCMInput : MonoBehaviour
         pcmData = new float[sampleSize];
         // The clip is a looping 999-second buffer sampled at 4100 Hz; this needs at least one
         // microphone device.
-        recordClip = Microphone.Start(Microphone.devices[0], true, 999, 4100);
+        device = Microphone.devices[0];
+        recordClip = Microphone.Start(device, true, 999, 4100);
         loudnessArray = new float[arrayLength];
     }
 
@@ -51,7 +53,7 @@ public class MicrophonePCMInput : MonoBehaviour
         float averageValue = 0;
 
         // Reads the last 64 samples just before the write head, held at zero near the start.
-        clipPosition = Microphone.GetPosition(null) - (sampleSize + 1);
+        clipPosition = Microphone.GetPosition(device) - (sampleSize + 1);
 
         if (clipPosition < 0) clipPosition = 0;
 

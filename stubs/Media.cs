@@ -30,16 +30,17 @@ namespace UnityEngine {
     /// <summary>Each device is the path of a 16-bit mono WAV file, played on repeat from Start.</summary>
     public static class Microphone {
         public static string[] devices = new string[0];
+        static string recording;
         static float startTime;
         static int frequency, length;
 
         public static AudioClip Start(string deviceName, bool loop, int lengthSec, int frequency) {
-            (startTime, Microphone.frequency, length) = (Time.time, frequency, lengthSec * frequency);
+            (recording, startTime, Microphone.frequency, length) = (deviceName, Time.time, frequency, lengthSec * frequency);
             return new AudioClip(deviceName) { samples = ReadWav(deviceName) };
         }
 
-        /// <summary>The samples recorded since Start.</summary>
-        public static int GetPosition(string deviceName) => (int)((Time.time - startTime) * frequency) % length;
+        /// <summary>The samples recorded since Start, or 0 for a device not recording; null, the system default, is none of the files.</summary>
+        public static int GetPosition(string deviceName) => deviceName != recording ? 0 : (int)((Time.time - startTime) * frequency) % length;
 
         static float[] ReadWav(string path) {
             var bytes = File.ReadAllBytes(path);

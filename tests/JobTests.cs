@@ -14,6 +14,11 @@ public class JobTests {
         Assert.Equal(1, MicrophonePCMInput.averageLoudness, 2);
         Frames(4);
         Assert.Equal(5, MicrophonePCMInput.averageLoudness, 2);
+        // The samples are read behind the recording device's write head, past a silent start.
+        World.Start(Recording(0.05f, silence: 200));
+        SceneManager.LoadScene(1);
+        Frames(6);
+        Assert.Equal(5, MicrophonePCMInput.loudness, 2);
     }
 
     [Fact]

@@ -10,10 +10,10 @@ using Xunit;
 
 /// <summary>Plays the example's scenes frame by frame, as the engine would.</summary>
 public static class Play {
-    /// <summary>A recording whose samples alternate ±amplitude, so the loudness is amplitude * 100.</summary>
-    public static string Recording(float amplitude) {
-        var path = Path.Combine(Path.GetTempPath(), $"breath-test-{amplitude}.wav");
-        var samples = Enumerable.Range(0, 8200).Select(i => (short)((i % 2 * 2 - 1) * amplitude * 32767)).ToArray();
+    /// <summary>A recording whose samples alternate ±amplitude, so the loudness is amplitude * 100, after the given silent samples.</summary>
+    public static string Recording(float amplitude, int silence = 0) {
+        var path = Path.Combine(Path.GetTempPath(), $"breath-test-{amplitude}-{silence}.wav");
+        var samples = Enumerable.Range(0, 8200).Select(i => (short)(i < silence ? 0 : (i % 2 * 2 - 1) * amplitude * 32767)).ToArray();
         using var wav = new BinaryWriter(File.Create(path));
         wav.Write(Encoding.ASCII.GetBytes("RIFF"));
         wav.Write(36 + samples.Length * 2);
