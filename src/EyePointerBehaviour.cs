@@ -79,9 +79,9 @@ public class EyePointerBehaviour : MonoBehaviour
 
         // The static selection is shared across every instance of this behaviour.
         if (interactables.Count>0) {
-            // no selected interactable
+            // no selected interactable: the first one within reach of the pointer
             if(selectedInteractable == null) {
-                selectedInteractable = interactables[0];
+                selectedInteractable = interactables.Find(obj => Vector3.Distance(transform.position, obj.transform.position) < unsnapDistance);
             } else {
                 // Only when the pointer moves more than 2 units from the current selection does it
                 // look for a closer one within 5.
