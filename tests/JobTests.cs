@@ -15,9 +15,8 @@ public class JobTests {
         Frames(4);
         Assert.Equal(5, MicrophonePCMInput.averageLoudness, 2);
         // The samples are read behind the recording device's write head, past a silent start.
-        World.Start(Recording(0.05f, silence: 200));
-        SceneManager.LoadScene(1);
-        Frames(6);
+        Scene(1, loudness: 5, silence: 200);
+        Frames(5);
         Assert.Equal(5, MicrophonePCMInput.loudness, 2);
     }
 

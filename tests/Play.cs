@@ -25,9 +25,9 @@ public static class Play {
         return path;
     }
 
-    /// <summary>Starts the program in the given scene, breathing at the given loudness.</summary>
-    public static void Scene(int buildIndex, float loudness = 0) {
-        World.Start(Recording(loudness / 100));
+    /// <summary>Starts the program in the given scene, breathing at the given loudness after the silent samples.</summary>
+    public static void Scene(int buildIndex, float loudness = 0, int silence = 0) {
+        World.Start(Recording(loudness / 100, silence));
         SceneManager.LoadScene(buildIndex);
         Frames(1);
     }
