@@ -18,7 +18,6 @@ public class EOTS_Animation : MonoBehaviour {
     public ParticleSystem myParticleSystem;
 
     void Start() {
-        int bladesCount = Blades.Length;
         rotationArray = new float[arrayLength];
     }
     

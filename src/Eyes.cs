@@ -13,8 +13,6 @@ public class Eyes {
         Vector3 gazePoint = EyeTracking.GetGazePoint().Screen; // Relative to UnityEngine.Screen bottom left screen corner
         Vector3 lookingAtRaw = Camera.main.ScreenToWorldPoint(new Vector3(gazePoint.x, gazePoint.y, 20));
 
-        gazePoint = EyeTracking.GetGazePoint().Screen; // Relative to UnityEngine.Screen bottom left screen corner
-
         return new Vector3(lookingAtRaw.x-5, lookingAtRaw.y+0.4f, 0);
     }
 }
