@@ -22,7 +22,7 @@ public class PlayerManager : MonoBehaviour {
         // Charge is kept within 0..1000.
         charge = Mathf.Clamp(charge + change,0,maxCharge);
         // The bar height scales from 1 at empty to 8 at full charge.
-        ChargeObject.transform.localScale = new Vector3(1, charge / 1000 * 7 + 1, 1);
+        ChargeObject.transform.localScale = new Vector3(1, charge / maxCharge * 7 + 1, 1);
     }
     public float GetCharge() { return charge; }
     public bool CanJump() {
