@@ -32,14 +32,14 @@ public class GunBehaviour : MonoBehaviour {
             canShoot = false;
             // Eleven rays from t = 0 to 10 fan across the cone.
             for (int t = 0; t <= coneRaysAmount; t++) {
-                RaycastHit[] hit = Physics.RaycastAll(transform.position, -transform.right + transform.up / (coneRaysAmount) * t - transform.up / 2, coneLength, (1 << 10 | 1 << 8));
-                foreach (RaycastHit ray in hit) {
-                    if (ray.collider.GetComponent<IBreathInteractable>() != null) {
+                RaycastHit[] hits = Physics.RaycastAll(transform.position, -transform.right + transform.up / (coneRaysAmount) * t - transform.up / 2, coneLength, (1 << 10 | 1 << 8));
+                foreach (RaycastHit hit in hits) {
+                    if (hit.collider.GetComponent<IBreathInteractable>() != null) {
                         // Shots give breath effectiveness 100 with player origin.
-                        ray.collider.GetComponent<IBreathInteractable>().BreathInteraction(100, BreathOrigin.player);
+                        hit.collider.GetComponent<IBreathInteractable>().BreathInteraction(100, BreathOrigin.player);
                     }
-                    if (ray.collider.GetComponent<Rigidbody>() != null) {
-                        ray.collider.GetComponent<Rigidbody>().AddExplosionForce(250, transform.position, 5);
+                    if (hit.collider.GetComponent<Rigidbody>() != null) {
+                        hit.collider.GetComponent<Rigidbody>().AddExplosionForce(250, transform.position, 5);
                     }
                 }
             }
