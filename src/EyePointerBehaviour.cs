@@ -7,10 +7,10 @@ using UnityEngine;
 /// </summary>
 public class EyePointerBehaviour : MonoBehaviour
 {
+    private float depth = -10;
     /// <summary>
     /// Mode strings must match exactly; any other value stops the gaze position from updating.
     /// </summary>
-    private float depth = -10;
     private string mode = "tobii";
 
     private float unsnapDistance = 5;
